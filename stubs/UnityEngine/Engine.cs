@@ -117,8 +117,7 @@ namespace UnityEngine
         /// <summary>
         /// The first active object in the scene with the tag, in hierarchy order.
         /// </summary>
-        public static GameObject FindGameObjectWithTag(string tag) =>
-            Engine.roots.SelectMany(root => root.gameObject.GetComponentsInChildren<Transform>()).Select(t => t.gameObject).FirstOrDefault(o => o.tag == tag);
+        public static GameObject FindGameObjectWithTag(string tag) => Engine.ActiveObjects().FirstOrDefault(o => o.tag == tag);
     }
 
     public class Component : Object
@@ -214,8 +213,13 @@ namespace UnityEngine
     {
         public static List<Transform> roots = new List<Transform>();
 
-        static IEnumerable<Component> ActiveComponents() =>
-            roots.ToList().SelectMany(root => root.gameObject.GetComponentsInChildren<Component>());
+        /// <summary>
+        /// The scene's active objects in hierarchy order.
+        /// </summary>
+        public static IEnumerable<GameObject> ActiveObjects() =>
+            roots.ToList().SelectMany(root => root.gameObject.GetComponentsInChildren<Transform>()).Select(t => t.gameObject);
+
+        static IEnumerable<Component> ActiveComponents() => ActiveObjects().SelectMany(o => o.components);
 
         /// <summary>
         /// Calls Start on each active script that has not started, then Update on each, in hierarchy
