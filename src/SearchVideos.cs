@@ -37,8 +37,7 @@ public class SearchVideos : MonoBehaviour
             {
                 searchResultVideos.Add(video);
             }
-            // A video matching both tests is added twice.
-            if(video.videoHeight == ConvertToResolution(videoSearchTerms))
+            else if(video.videoHeight == ConvertToResolution(videoSearchTerms))
             {
                 searchResultVideos.Add(video);
             }
