@@ -78,7 +78,6 @@ namespace UnityEngine
             Engine.roots.Add(transform);
         }
 
-        public GameObject gameObject => this;
         public bool activeSelf => active;
         public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
         public void SetActive(bool value) => active = value;
@@ -132,17 +131,14 @@ namespace UnityEngine
         public T[] GetComponentsInParent<T>() => gameObject.GetComponentsInParent<T>();
     }
 
-    public class Coroutine { }
-
     public class MonoBehaviour : Component
     {
         /// <summary>
         /// Runs the coroutine through at once, since every request in the stand-in completes at once.
         /// </summary>
-        public Coroutine StartCoroutine(IEnumerator routine)
+        public void StartCoroutine(IEnumerator routine)
         {
             while (routine.MoveNext()) { }
-            return new Coroutine();
         }
     }
 
@@ -180,7 +176,7 @@ namespace UnityEngine
         /// sends to the scripts on this object when it has run its length.
         /// </summary>
         public Dictionary<string, string> events = new Dictionary<string, string>();
-        public float transitionLength = 0.5f;
+        const float transitionLength = 0.5f;
         string pendingEvent;
         float timeLeft;
 
