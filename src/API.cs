@@ -28,8 +28,9 @@ public class API : MonoBehaviour
         // its previous value.
         uwr.SendWebRequest().completed += (AsyncOperation pOperation) =>
         {
-            // Parses the body whatever the result, so an error response is parsed as a token too.
-            tokens = JsonUtility.FromJson<PatreonToken>(uwr.downloadHandler.text);
+            // A failed request keeps the previous tokens.
+            if (uwr.result == UnityWebRequest.Result.Success) tokens = JsonUtility.FromJson<PatreonToken>(uwr.downloadHandler.text);
+            uwr.Dispose();
         };
     }
 

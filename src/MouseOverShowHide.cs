@@ -67,6 +67,12 @@ public class MouseOverShowHide : MonoBehaviour
             CheckMouseHiddenCountdown();
             CheckIfMouseShouldBeHidden();
         }
+        else
+        {
+            // A small player never hides the cursor, and it is shown again when the player shrinks.
+            mouseHidden = false;
+            Cursor.visible = true;
+        }
 
         // Must come after the checks, since they compare the current position with last frame's.
         prevMousePosition = Input.mousePosition;

@@ -53,15 +53,15 @@ public class ScrollRectRedirect : MonoBehaviour
 
     void OnBeginDragDelegate(PointerEventData eventData)
     {
-        // Every enclosing ScrollRect receives the drag start, so each can decide whether it moves.
+        // Every enclosing ScrollRect is prepared for a drag, but only the outermost begins one.
         foreach (ScrollRect scrollRect in scrollRects)
         {
             // pointerDrag is set per rect so later drag events go to a ScrollRect instead of this
-            // object.
+            // object; it ends on the outermost, the only one that gets the drag and end-drag events.
             eventData.pointerDrag = scrollRect.gameObject;
             EventSystem.current.SetSelectedGameObject(scrollRect.gameObject);
             scrollRect.OnInitializePotentialDrag(eventData);
-            scrollRect.OnBeginDrag(eventData);
+            if (scrollRect == scrollRects[scrollRects.Count - 1]) scrollRect.OnBeginDrag(eventData);
         }
     }
 }

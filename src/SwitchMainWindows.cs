@@ -31,9 +31,10 @@ public class SwitchMainWindows : MonoBehaviour
         mainWindows[windowIndex].SetActive(true);
 
         // Tiles are rebuilt on every switch so a page reflects changes in the database.
+        // A spawner whose Start has not run yet has no database; its Start spawns the tiles.
         foreach (SpawnVideoTiles videoSpawner in mainWindows[windowIndex].GetComponentsInChildren<SpawnVideoTiles>().ToList())
         {
-            videoSpawner.SpawnVideos(videoSpawner.videoDatabase.videos, true);
+            if (videoSpawner.videoDatabase != null) videoSpawner.SpawnVideos(videoSpawner.videoDatabase.videos, true);
         }
     }
 }

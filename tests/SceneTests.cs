@@ -171,6 +171,10 @@ public class SceneTests : IDisposable
         printed = Run("click clip", "click FullscreenButton", "PointerEnter VideoPlayerUI", "wait 1.5", "move 5 5", "type VolumeSlider 0", "show");
         Assert.Contains("cursor shown", Screen(printed)[0]);
         Assert.Contains("VolumeSlider sprite muted", Screen(printed));
+
+        // Shrinking the player with Esc while the cursor is hidden shows it again.
+        printed = Run("click clip", "click FullscreenButton", "PointerEnter VideoPlayerUI", "wait 1.5", "key EscFullscreen", "wait 0.1", "show");
+        Assert.StartsWith("screen 1280 x 720, cursor shown", Screen(printed)[0]);
     }
 
     [Fact]
@@ -192,12 +196,14 @@ public class SceneTests : IDisposable
         using HttpListener server = new HttpListener();
         server.Prefixes.Add(site);
         server.Start();
+        bool refused = false;
         Task.Run(() =>
         {
             while (server.IsListening)
             {
                 HttpListenerContext context = server.GetContext();
-                byte[] body = Encoding.UTF8.GetBytes(context.Request.Url.AbsolutePath == "/token" ? "{\"access_token\":\"abc\",\"token_type\":\"Bearer\"}" : "<html>news</html>");
+                context.Response.StatusCode = refused ? 403 : 200;
+                byte[] body = Encoding.UTF8.GetBytes(refused ? "{\"message\":\"Forbidden\"}" : context.Request.Url.AbsolutePath == "/token" ? "{\"access_token\":\"abc\",\"token_type\":\"Bearer\"}" : "<html>news</html>");
                 context.Response.OutputStream.Write(body);
                 context.Response.Close();
             }
@@ -208,5 +214,10 @@ public class SceneTests : IDisposable
         Assert.Equal("<html>news</html>", File.ReadAllText(Path.Combine(assets, "dfsite.html")));
         API api = Engine.ActiveObjects().Single(o => o.name == "API").GetComponent<API>();
         Assert.Equal(("abc", "Bearer"), (api.tokens.access_token, api.tokens.token_type));
+
+        // A refused sign-in keeps the token.
+        refused = true;
+        Scene.Command("click SignInButton");
+        Assert.Equal("abc", api.tokens.access_token);
     }
 }
