@@ -6,12 +6,16 @@ using UnityEngine;
 /// </summary>
 public class CutoutMaskUI : Image
 {
+    private Material cutoutMaterial;
+
     public override Material materialForRendering
     {
         get
         {
-            // Copies the material so the stencil change does not touch the shared base material.
-            Material material = new Material(base.materialForRendering);
+            // Copies the material so the stencil change does not touch the shared base material; the
+            // previous copy is destroyed, since each rebuild reads this again.
+            if (cutoutMaterial != null) Destroy(cutoutMaterial);
+            Material material = cutoutMaterial = new Material(base.materialForRendering);
             material.SetInt("_StencilComp", (int) UnityEngine.Rendering.CompareFunction.NotEqual);
             return material;
         }

@@ -19,10 +19,10 @@ public class InteractWithWebsite : MonoBehaviour
         uwr.downloadHandler = new DownloadHandlerBuffer();
         uwr.SendWebRequest().completed += (AsyncOperation pOperation) =>
         {
-            // Runs even when the request failed, overwriting the file with whatever text came
-            // back.
-            System.IO.File.WriteAllText(Application.streamingAssetsPath + "/dfsite.html", uwr.downloadHandler.text);
+            // A failed request keeps the saved page.
+            if (uwr.result == UnityWebRequest.Result.Success) System.IO.File.WriteAllText(Application.streamingAssetsPath + "/dfsite.html", uwr.downloadHandler.text);
             Debug.Log(uwr.downloadHandler.text);
+            uwr.Dispose();
         };
     }
 

@@ -149,8 +149,7 @@ public class SpawnVideoTiles : MonoBehaviour
             if (video.videoLength != null) videoTile.GetComponent<VideoLocation>().videoLength.text = video.videoLength.ToString();
             videoTile.GetComponent<VideoLocation>().videoFileName = video.videoPath;
             videoTile.GetComponent<VideoLocation>().isURL = video.isURL;
-            // The video keeps a reference to every tile made for it, and destroying tiles here
-            // does not remove those references.
+            // The video keeps a reference to each of its tiles until they are destroyed.
             video.spawnedTiles.Add(videoTile);
             spawnedVideoTiles.Add(videoTile);
         }
@@ -161,6 +160,7 @@ public class SpawnVideoTiles : MonoBehaviour
         foreach (GameObject videoTile in spawnedVideoTiles)
         {
             Destroy(videoTile);
+            foreach (Video video in videoDatabase.videos) video.spawnedTiles.Remove(videoTile);
         }
 
         spawnedVideoTiles.Clear();

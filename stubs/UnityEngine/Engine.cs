@@ -53,11 +53,12 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Takes a GameObject out of the hierarchy at once; it is never ticked again.
+        /// Takes a GameObject out of the hierarchy at once; it is never ticked again. A material holds
+        /// nothing to release here.
         /// </summary>
         public static void Destroy(Object obj)
         {
-            GameObject gameObject = (GameObject)obj;
+            if (!(obj is GameObject gameObject)) return;
             gameObject.SetActive(false);
             gameObject.transform.parent?.children.Remove(gameObject.transform);
             Engine.roots.Remove(gameObject.transform);
