@@ -28,18 +28,17 @@ public class NavigatorManager : MonoBehaviour
         foreach (VideoNav videoNav in videoDatabase.videoNavs)
         {
             GameObject navigator = Instantiate(navigatorPrefab, navigatorContainer.transform);
-            GameObject navigatorButton = Instantiate(navigatorButtonPrefab, navigatorButtonContainer.transform.transform);
+            GameObject navigatorButton = Instantiate(navigatorButtonPrefab, navigatorButtonContainer.transform);
 
             // Moves the second-to-last child to the end, keeping that existing child after the new
             // button.
-            navigatorButtonContainer.transform.GetChild(navigatorButtonContainer.transform.childCount - 2).transform.SetAsLastSibling();
+            navigatorButtonContainer.transform.GetChild(navigatorButtonContainer.transform.childCount - 2).SetAsLastSibling();
             NavigatorProperties navigatorProperties = navigator.GetComponent<NavigatorProperties>();
 
             // navigatorIndex is the VideoNav index that NavigatorProperties and SpawnVideoTiles
             // use to read the config.
-            navigatorProperties.navigatorIndex = (i - startIndex);
+            navigatorProperties.navigatorIndex = i - startIndex;
             navigatorProperties.headerImage = videoNav.navigatorHeaterImage;
-            navigatorButton.GetComponentsInChildren<Image>();
             // Index 1 assumes the button's second Image, after the button's own background, holds
             // the icon.
             navigatorButton.GetComponentsInChildren<Image>()[1].sprite = videoNav.navigatorImage;
