@@ -29,22 +29,22 @@ public class MediaCreatedDate : MonoBehaviour
 
     private void ConvertToString(string hex)
     {
-        System.Text.StringBuilder eh = new System.Text.StringBuilder();
+        System.Text.StringBuilder printableText = new System.Text.StringBuilder();
         // BitConverter joins bytes as hex pairs with dashes, so splitting on '-' yields one byte
         // per entry.
         foreach(string s in hex.Split('-'))
         {
             int num = System.Convert.ToInt32(s, 16);
 
-            string chara = char.ConvertFromUtf32(num);
+            string character = char.ConvertFromUtf32(num);
 
             // Zero bytes are dropped so padding does not appear in the log.
             if (num != 0)
             {
-                eh.Append(chara);
+                printableText.Append(character);
             }
         }
 
-        Debug.Log(eh.ToString());
+        Debug.Log(printableText.ToString());
     }
 }

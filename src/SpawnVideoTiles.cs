@@ -77,9 +77,9 @@ public class SpawnVideoTiles : MonoBehaviour
                 bool containsWithinAnd = true;
                 bool containsWithinNot = false;
 
-                foreach (string mustContainTerm in orContainTerms)
+                foreach (string orContainTerm in orContainTerms)
                 {
-                    if (video.videoName.ToLower().Contains(mustContainTerm.ToLower()))
+                    if (video.videoName.ToLower().Contains(orContainTerm.ToLower()))
                     {
                         containsWithinOr = true;
                     }
