@@ -18,8 +18,7 @@ public class LoadThumbnail : MonoBehaviour
 
     public static string GetFileLocation(string relativePath)
     {
-        string path = "file://"+System.IO.Path.Combine(Application.streamingAssetsPath, relativePath);
-        return path;
+        return "file://"+System.IO.Path.Combine(Application.streamingAssetsPath, relativePath);
     }
 
     public void ChangeImage()

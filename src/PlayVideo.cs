@@ -30,7 +30,7 @@ public class PlayVideo : MonoBehaviour
         if (!isURL)
         {
             // Local paths need the file scheme before the VideoPlayer can load them as a URL.
-            url = ("file://" + fileName);
+            url = "file://" + fileName;
         }
         else
         {

@@ -26,11 +26,9 @@ public class SearchVideos : MonoBehaviour
     {
          videoSearchTerms = inputField.text;
 
-        List<Video> videos = videoDatabase.videos;
-
         List<Video> searchResultVideos = new List<Video>();
 
-        foreach (Video video in videos)
+        foreach (Video video in videoDatabase.videos)
         {
             // An empty search matches every name.
             if (video.videoName.ToLower().Contains(videoSearchTerms.ToLower()))
